@@ -183,6 +183,9 @@ namespace Mumed
 			// MainForm
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 12);
+			// The resize arithmetic and the saved window size are plain pixels, so the layout is
+			// not scaled at load to a default font other than 5x12 (Mono's is).
+			this.AutoScale = false;
 			this.ClientSize = new System.Drawing.Size(296, 254);
 			this.Controls.Add(this.BtnCustomise);
 			this.Controls.Add(this.TxtCalc);
