@@ -254,11 +254,13 @@ namespace Mumed
 						sb.Append(mi.ToString());
 						sb.Append("\r\n");
 						
-						// Stops at lensum-1, so the last line of the text is not copied back.
-						for(int i=row+1;i<lensum-1;i++)
+						// Every line below is copied back, the last one without a line break of its
+						// own, so a text that ended in a line break (an empty last line) still does.
+						for(int i=row+1;i<lensum;i++)
 						{
 							sb.Append(TxtCalc.Lines[i]);
-							sb.Append("\r\n");
+							if(i<lensum-1)
+								sb.Append("\r\n");
 						}
 						
 						TxtCalc.Text = sb.ToString();

@@ -61,6 +61,15 @@ namespace Mumed.Tests
         }
 
         [Fact]
+        public void CtrlEOnAnEarlierLineKeepsEveryLineBelowAndGainsNoBlankLine()
+        {
+            var form = Open();
+            Assert.Equal("(+ 1 2)\r\n;Value : 3\r\n(* 3 4)", Evaluate(form, "(+ 1 2)\r\n(* 3 4)", 0));
+            Assert.Equal("(+ 1 2)\r\n;Value : 3\r\n(* 3 4)\r\n", Evaluate(form, "(+ 1 2)\r\n(* 3 4)\r\n", 0));
+            form.Close();
+        }
+
+        [Fact]
         public void AMistakeShowsTheAnalyseErrorBoxAndLeavesTheText()
         {
             var form = Open();
