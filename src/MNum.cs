@@ -482,7 +482,6 @@ namespace Mumed
                     {
                         case NumDef.Integer:
                             Numerator[0] %= arg.Numerator[0];
-                            sign ^= !arg.sign;
                             break;
                         case NumDef.Flaction:
                             type = NumDef.Flaction;
@@ -491,7 +490,6 @@ namespace Mumed
                             Numerator[0] *= arg.Denominator[0];
                             Numerator[0] %= arg.Numerator[0];
                             Denominator[0] *= arg.Denominator[0];
-                            sign ^= !arg.sign;
                             Reduce();
                             break;
                         case NumDef.Decimal:
@@ -512,7 +510,6 @@ namespace Mumed
                             // 1/2.
                             arg.Numerator[0] *= Denominator[0];
                             Numerator[0] %= arg.Numerator[0];
-                            sign ^= !arg.sign;
                             Reduce();
                             break;
                         case NumDef.Flaction:
@@ -523,7 +520,6 @@ namespace Mumed
                             arg.Numerator[0] *= Denominator[0];
                             Numerator[0] %= arg.Numerator[0];
                             Denominator[0] *= arg.Denominator[0];
-                            sign ^= !arg.sign;
                             Reduce();
                             break;
                         case NumDef.Decimal:
