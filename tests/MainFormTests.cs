@@ -51,19 +51,13 @@ namespace Mumed.Tests
         }
 
         [Fact]
-        public void CtrlEPutsTheValueBelowTheCaretsLineAndSkipsCommentsAndEmptyLines()
+        public void CtrlEPutsTheValueBelowTheCaretsLineKeepsTheRestAndSkipsCommentsAndEmptyLines()
         {
             var form = Open();
             Assert.Equal("(+ 1/2 1/3)\r\n;Value : 5/6\r\n", Evaluate(form, "(+ 1/2 1/3)", 0));
             Assert.Equal(";(+ 1 2)\r\n\r\n(* 3 4)", Evaluate(form, ";(+ 1 2)\r\n\r\n(* 3 4)", 0));
             Assert.Equal(";(+ 1 2)\r\n\r\n(* 3 4)", Evaluate(form, ";(+ 1 2)\r\n\r\n(* 3 4)", 10));
-            form.Close();
-        }
-
-        [Fact]
-        public void CtrlEOnAnEarlierLineKeepsEveryLineBelowAndGainsNoBlankLine()
-        {
-            var form = Open();
+            // Every line below an evaluated one stays, and no blank line is gained.
             Assert.Equal("(+ 1 2)\r\n;Value : 3\r\n(* 3 4)", Evaluate(form, "(+ 1 2)\r\n(* 3 4)", 0));
             Assert.Equal("(+ 1 2)\r\n;Value : 3\r\n(* 3 4)\r\n", Evaluate(form, "(+ 1 2)\r\n(* 3 4)\r\n", 0));
             form.Close();
