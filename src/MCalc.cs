@@ -1,6 +1,7 @@
 using System;
 using s=System;
 using System.Collections;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -375,18 +376,21 @@ namespace Mumed
 			double I = i.GetDouble();
 			R= R*R + I*I;
 			R=Math.Sqrt(R);
-			r = new MNum(R.ToString());
+			r = new MNum(R.ToString(CultureInfo.InvariantCulture));
 			i = new MNum("0");
 		}
 		
 		public void Add(MCalc x)
 		{
+			// A failed operand fails the whole result.
+			ex &= x.ex;
 			r.OperateAdd(x.r);
 			i.OperateAdd(x.i);
 		}
 		
 		public void Mul(MCalc x)
 		{
+			ex &= x.ex;
 			if( IsImage() || x.IsImage() )
 			{
 				// (a+bi)(c+di) = (ac-bd) + (ad+bc)i; copies of a and b are taken before r and i
@@ -444,6 +448,7 @@ namespace Mumed
 				// Integer quotient divides magnitudes; sign is the XOR of signs, so a zero divisor
 				// throws and is caught by the parser.
 				r.Numerator[0] = r.Numerator[0]/x.r.Numerator[0];
+				ex &= x.ex;
 				r.sign ^= !x.r.sign;
 			}
 			else
@@ -452,6 +457,7 @@ namespace Mumed
 		
 		public void Mod(MCalc x)
 		{
+			ex &= x.ex;
 			r.OperateMod( x.r );
 		}
 		
@@ -490,7 +496,7 @@ namespace Mumed
 				
 				double D=GetRadius();
 				r = (MNum)ABS.r.Clone();
-				i = new MNum(D.ToString());
+				i = new MNum(D.ToString(CultureInfo.InvariantCulture));
 			}
 		}
 		

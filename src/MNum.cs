@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -64,7 +65,7 @@ namespace Mumed
                 type = NumDef.Decimal;
                 // Entry 2 is the unsigned digits, so the sign is applied separately on the next
                 // line, e.g. "-2.5" gives -2.5.
-                DecimalValue[0] = Math.Abs(double.Parse(ret1[2]));
+                DecimalValue[0] = Math.Abs(double.Parse(ret1[2], CultureInfo.InvariantCulture));
                 DecimalValue[0] *= sign ? 1 : -1;
                 return;
             }
@@ -78,6 +79,10 @@ namespace Mumed
                 type = NumDef.Flaction;
                 Numerator[0] = ulong.Parse(ret2[2]);
                 Denominator[0] = ulong.Parse(ret2[3]);
+                if (Denominator[0] == 0)
+                {
+                    throw new DivideByZeroException();
+                }
                 Reduce();
                 return;
             }
@@ -224,7 +229,7 @@ namespace Mumed
             {
                 case NumDef.Integer:
                     ulong b = Numerator[0];
-                    type = NumDef.Flaction;
+                    type = b == 1 ? NumDef.Integer : NumDef.Flaction;
                     Numerator[0] = Denominator[0];
                     Denominator[0] = b;
                     break;
@@ -271,10 +276,12 @@ namespace Mumed
                                 {
                                     sign = !sign;
                                 }
+                                // Equal magnitudes give 0, which is never negative.
+                                sign |= ret1 == 0;
                             }
                             else
                             {
-                                Numerator[0] += arg.Numerator[0];
+                                Numerator[0] = checked(Numerator[0] + arg.Numerator[0]);
                             }
                             break;
                         case NumDef.Flaction:
@@ -282,7 +289,7 @@ namespace Mumed
                             {
                                 // The integer is scaled to the fraction's denominator, e.g. 2 +
                                 // (-1/3) gives (6 - 1)/3 = 5/3, keeping the integer's sign.
-                                long ret2 = (long)(Numerator[0] * arg.Denominator[0] - arg.Numerator[0]);
+                                long ret2 = (long)(checked(Numerator[0] * arg.Denominator[0]) - arg.Numerator[0]);
                                 Numerator[0] = (ulong)Math.Abs(ret2);
                                 Denominator[0] = arg.Denominator[0];
                                 if (ret2 < 0)
@@ -293,8 +300,8 @@ namespace Mumed
                             else
                             {
                                 // For example, 2 + 1/3 gives 7/3.
-                                Numerator[0] *= arg.Denominator[0];
-                                Numerator[0] += arg.Numerator[0];
+                                Numerator[0] = checked(Numerator[0] * arg.Denominator[0]);
+                                Numerator[0] = checked(Numerator[0] + arg.Numerator[0]);
                                 Denominator[0] = arg.Denominator[0];
                             }
                             type = NumDef.Flaction;
@@ -318,7 +325,7 @@ namespace Mumed
                             {
                                 // The integer is scaled by this denominator, e.g. 1/2 + (-1) gives
                                 // 1 - 2 = -1, so the result is 1/2 with the sign flipped.
-                                long ret3 = (long)(Numerator[0] - arg.Numerator[0] * Denominator[0]);
+                                long ret3 = (long)(Numerator[0] - checked(arg.Numerator[0] * Denominator[0]));
                                 Numerator[0] = (ulong)Math.Abs(ret3);
                                 if (ret3 < 0)
                                 {
@@ -327,7 +334,7 @@ namespace Mumed
                             }
                             else
                             {
-                                Numerator[0] += arg.Numerator[0] * Denominator[0];
+                                Numerator[0] = checked(Numerator[0] + arg.Numerator[0] * Denominator[0]);
                             }
                             break;
                         case NumDef.Flaction:
@@ -336,20 +343,21 @@ namespace Mumed
                                 // Cross multiplication over the product of the denominators, e.g.
                                 // 1/2 - 1/3 gives (3 - 2)/6 = 1/6. Reduce below brings the result
                                 // to lowest terms.
-                                long ret4 = (long)(Numerator[0] * arg.Denominator[0] - arg.Numerator[0] * Denominator[0]);
+                                long ret4 = (long)(checked(Numerator[0] * arg.Denominator[0]) - checked(arg.Numerator[0] * Denominator[0]));
                                 Numerator[0] = (ulong)Math.Abs(ret4);
-                                Denominator[0] *= arg.Denominator[0];
+                                Denominator[0] = checked(Denominator[0] * arg.Denominator[0]);
                                 if (ret4 < 0)
                                 {
                                     sign = !sign;
                                 }
+                                sign |= ret4 == 0;
                             }
                             else
                             {
                                 // For example, 1/2 + 1/3 gives (3 + 2)/6 = 5/6.
-                                Numerator[0] *= arg.Denominator[0];
-                                Numerator[0] += (arg.Numerator[0] * Denominator[0]);
-                                Denominator[0] *= arg.Denominator[0];
+                                Numerator[0] = checked(Numerator[0] * arg.Denominator[0]);
+                                Numerator[0] = checked(Numerator[0] + arg.Numerator[0] * Denominator[0]);
+                                Denominator[0] = checked(Denominator[0] * arg.Denominator[0]);
                             }
                             Reduce();
                             break;
@@ -401,13 +409,13 @@ namespace Mumed
                     switch (arg.type)
                     {
                         case NumDef.Integer:
-                            Numerator[0] *= arg.Numerator[0];
+                            Numerator[0] = checked(Numerator[0] * arg.Numerator[0]);
                             sign ^= !arg.sign;
                             break;
                         case NumDef.Flaction:
                             type = NumDef.Flaction;
-                            Numerator[0] *= arg.Numerator[0];
-                            Denominator[0] *= arg.Denominator[0];
+                            Numerator[0] = checked(Numerator[0] * arg.Numerator[0]);
+                            Denominator[0] = checked(Denominator[0] * arg.Denominator[0]);
                             sign ^= !arg.sign;
                             // For example, 2 * 3/4 gives 6/4, which reduces to 3/2.
                             Reduce();
@@ -425,13 +433,13 @@ namespace Mumed
                     switch (arg.type)
                     {
                         case NumDef.Integer:
-                            Numerator[0] *= arg.Numerator[0];
+                            Numerator[0] = checked(Numerator[0] * arg.Numerator[0]);
                             sign ^= !arg.sign;
                             Reduce();
                             break;
                         case NumDef.Flaction:
-                            Numerator[0] *= arg.Numerator[0];
-                            Denominator[0] *= arg.Denominator[0];
+                            Numerator[0] = checked(Numerator[0] * arg.Numerator[0]);
+                            Denominator[0] = checked(Denominator[0] * arg.Denominator[0]);
                             sign ^= !arg.sign;
                             Reduce();
                             break;
@@ -487,9 +495,9 @@ namespace Mumed
                             type = NumDef.Flaction;
                             // Both operands are put over arg's denominator, e.g. 2 mod 3/4 gives 8
                             // % 3 = 2 over 4, which reduces to 1/2.
-                            Numerator[0] *= arg.Denominator[0];
+                            Numerator[0] = checked(Numerator[0] * arg.Denominator[0]);
                             Numerator[0] %= arg.Numerator[0];
-                            Denominator[0] *= arg.Denominator[0];
+                            Denominator[0] = checked(Denominator[0] * arg.Denominator[0]);
                             Reduce();
                             break;
                         case NumDef.Decimal:
@@ -505,21 +513,17 @@ namespace Mumed
                     switch (arg.type)
                     {
                         case NumDef.Integer:
-                            // This scales arg's numerator in place, so the caller's arg is
-                            // changed. For example, 7/2 mod 3 sets arg to 6, and 7 % 6 = 1 gives
-                            // 1/2.
-                            arg.Numerator[0] *= Denominator[0];
-                            Numerator[0] %= arg.Numerator[0];
+                            // arg's numerator is scaled to this denominator without changing arg.
+                            // For example, 7/2 mod 3 scales 3 to 6, and 7 % 6 = 1 gives 1/2.
+                            Numerator[0] %= checked(arg.Numerator[0] * Denominator[0]);
                             Reduce();
                             break;
                         case NumDef.Flaction:
-                            // Both numerators are put over the common denominator, and arg's
-                            // numerator is changed in place. For example, 7/2 mod 2/3 gives 21 % 4
-                            // = 1 over 6, so 1/6.
-                            Numerator[0] *= arg.Denominator[0];
-                            arg.Numerator[0] *= Denominator[0];
-                            Numerator[0] %= arg.Numerator[0];
-                            Denominator[0] *= arg.Denominator[0];
+                            // Both numerators are put over the common denominator; arg itself is
+                            // not changed. For example, 7/2 mod 2/3 gives 21 % 4 = 1 over 6, so 1/6.
+                            Numerator[0] = checked(Numerator[0] * arg.Denominator[0]);
+                            Numerator[0] %= checked(arg.Numerator[0] * Denominator[0]);
+                            Denominator[0] = checked(Denominator[0] * arg.Denominator[0]);
                             Reduce();
                             break;
                         case NumDef.Decimal:
@@ -605,7 +609,8 @@ namespace Mumed
             }
             // The result type depends on whether the printed double contains a ".": a result
             // printed without it, such as 0, is stored as an Integer holding the absolute value.
-            if (dc.ToString().IndexOf(".") > 0)
+            // An infinite or NaN result has no "." and stays a Decimal.
+            if (dc.ToString(CultureInfo.InvariantCulture).IndexOf(".") > 0 || double.IsInfinity(dc) || double.IsNaN(dc))
             {
                 DecimalValue[0] = dc;
                 type = NumDef.Decimal;
@@ -631,7 +636,7 @@ namespace Mumed
         {
             double da = GetDouble();
             double dc = Math.Log(da, d);
-            if (dc.ToString().IndexOf(".") > 0)
+            if (dc.ToString(CultureInfo.InvariantCulture).IndexOf(".") > 0 || double.IsInfinity(dc) || double.IsNaN(dc))
             {
                 DecimalValue[0] = dc;
                 type = NumDef.Decimal;

@@ -81,6 +81,9 @@ namespace Mumed.Tests
             };
             timer.Start();
             Assert.Equal("(+ 1 2)\r\n(/ 1 0)", Evaluate(form, "(+ 1 2)\r\n(/ 1 0)", 9));
+            // A failing inner list fails the line, and so does an exact value beyond 64 bits.
+            Assert.Equal("(+ 1 (/ 1 0))", Evaluate(form, "(+ 1 (/ 1 0))", 0));
+            Assert.Equal("(* 9999999999 9999999999)", Evaluate(form, "(* 9999999999 9999999999)", 0));
             timer.Stop();
             Assert.Contains(shown, m => m != null && m.StartsWith("0002 : Analyse Error"));
             form.Close();
