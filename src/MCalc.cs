@@ -443,12 +443,12 @@ namespace Mumed
 		
 		public void Quo(MCalc x)
 		{
+			ex &= x.ex;
 			if( r.type == NumDef.Integer && x.r.type == NumDef.Integer )
 			{
 				// Integer quotient divides magnitudes; sign is the XOR of signs, so a zero divisor
 				// throws and is caught by the parser.
 				r.Numerator[0] = r.Numerator[0]/x.r.Numerator[0];
-				ex &= x.ex;
 				r.sign ^= !x.r.sign;
 			}
 			else
