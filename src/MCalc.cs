@@ -1,5 +1,4 @@
 using System;
-using s=System;
 using System.Collections;
 using System.Globalization;
 using System.Text;
@@ -173,7 +172,7 @@ namespace Mumed
 				MCalc mn = new MCalc();
 				
 				try{ mn = new MCalc(a[0]); }
-				catch(s.Exception ex)
+				catch(Exception ex)
 				{
 					MessageBox.Show("0001 \n"+ex.Message);
 					mn.Excepted();
@@ -301,7 +300,7 @@ namespace Mumed
 						break;
 				}
 			}
-			catch(s.Exception ex)
+			catch(Exception ex)
 			{
 				MessageBox.Show("0002 : Analyse Error \n"+ex.Message);
 				T.Excepted();
