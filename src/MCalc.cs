@@ -120,32 +120,32 @@ namespace Mumed
 		/// </summary>
 		public static string[] XSplit(string s)
 		{
-			ArrayList plus = new ArrayList();
+			ArrayList parts = new ArrayList();
 			string buf="";
-			int c=0;
+			int depth=0;
 			
 			for(int i=0;i<s.Length;i++)
 			{
-				if( s[i]==' '&&c==0 )
+				if( s[i]==' '&&depth==0 )
 				{
 					if(buf.Length>0)
 					{
-						plus.Add(buf);
+						parts.Add(buf);
 						buf="";
 					}
 				}
 				else
 				{
-					if(s[i]=='(')c++;
-					if(s[i]==')')c--;
+					if(s[i]=='(')depth++;
+					if(s[i]==')')depth--;
 					buf += s[i];
 				}
 			}
 			if(buf.Length>0)
 			{
-				plus.Add(buf);
+				parts.Add(buf);
 			}
-			return (string[])plus.ToArray( typeof(string) );
+			return (string[])parts.ToArray( typeof(string) );
 		}
 		
 		public static MCalc AnalysisLisp(string s)
@@ -470,7 +470,7 @@ namespace Mumed
 			}
 		}
 		
-		public double GetRadius()
+		public double GetAngle()
 		{
 			double R,H;
 			R = r.GetDouble();
@@ -493,7 +493,7 @@ namespace Mumed
 				ABS.Abs();
 				ABS.r.OperateLog();
 				
-				double D=GetRadius();
+				double D=GetAngle();
 				r = (MNum)ABS.r.Clone();
 				i = new MNum(D.ToString(CultureInfo.InvariantCulture));
 			}
