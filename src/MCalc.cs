@@ -325,8 +325,8 @@ namespace Mumed
 		}
 		
 		/// <summary>
-		/// Truncates toward zero: a positive Decimal rounds down, a negative one rounds up in
-		/// magnitude, e.g. -2.5 becomes -2.
+		/// Rounds down: a positive value drops its fractional part, a negative one rounds up in
+		/// magnitude, e.g. -2.5 becomes -3.
 		/// </summary>
 		private void Floor()
 		{
@@ -445,8 +445,8 @@ namespace Mumed
 			ex &= x.ex;
 			if( r.type == NumDef.Integer && x.r.type == NumDef.Integer )
 			{
-				// Integer quotient divides magnitudes; sign is the XOR of signs, so a zero divisor
-				// throws and is caught by the parser.
+				// Integer quotient divides magnitudes and the sign is the XOR of signs. A zero
+				// divisor throws and is caught by the parser.
 				r.Numerator[0] = r.Numerator[0]/x.r.Numerator[0];
 				r.sign ^= !x.r.sign;
 			}

@@ -27,7 +27,7 @@ namespace Mumed
 			iniMCalc = curdir + "\\iniMCalc.dat";
 			if(File.Exists(iniMCalc))
 			{
-				// Constructs have run, so controls exist and settings read here override the
+				// InitializeComponent has run, so controls exist and settings read here override the
 				// designer defaults.
 				StreamReader rd = new StreamReader(iniMCalc,Encoding.GetEncoding("UTF-8"));
 				StringBuilder sb = new StringBuilder();
