@@ -336,7 +336,7 @@ namespace Mumed
 					if(r.sign)
 						r.Numerator[0] = r.Numerator[0] / r.Denominator[0];
 					else
-						r.Numerator[0] = (ulong)Math.Ceiling((double)r.Numerator[0] / (double)r.Denominator[0]);
+						r.Numerator[0] = (ulong)Math.Ceiling((double)r.Numerator[0] / r.Denominator[0]);
 					r.Denominator[0] = 1;
 					break;
 				case NumDef.Decimal:
