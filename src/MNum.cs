@@ -520,7 +520,8 @@ namespace Mumed
                             break;
                         case NumDef.Flaction:
                             // Both numerators are put over the common denominator; arg itself is
-                            // not changed. For example, 7/2 mod 2/3 gives 21 % 4 = 1 over 6, so 1/6.
+                            // not changed. For example, 7/2 mod 2/3 gives 21 % 4 = 1 over 6, so
+                            // 1/6.
                             Numerator[0] = checked(Numerator[0] * arg.Denominator[0]);
                             Numerator[0] %= checked(arg.Numerator[0] * Denominator[0]);
                             Denominator[0] = checked(Denominator[0] * arg.Denominator[0]);

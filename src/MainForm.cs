@@ -27,8 +27,8 @@ namespace Mumed
 			iniMCalc = curdir + "\\iniMCalc.dat";
 			if(File.Exists(iniMCalc))
 			{
-				// InitializeComponent has run, so controls exist and settings read here override the
-				// designer defaults.
+				// InitializeComponent has run, so controls exist and settings read here override
+				// the designer defaults.
 				StreamReader rd = new StreamReader(iniMCalc,Encoding.GetEncoding("UTF-8"));
 				StringBuilder sb = new StringBuilder();
 				string line,str;
